@@ -1,0 +1,7 @@
+public static class CameraUtilities
+{
+    public static void ResetCamera()
+    {
+        CameraManager.Instance.ResetPosition();
+    }
+}

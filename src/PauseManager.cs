@@ -1,0 +1,4 @@
+public class PauseManager : Singleton<PauseManager>
+{
+    public bool IsPaused { get; set; }
+}

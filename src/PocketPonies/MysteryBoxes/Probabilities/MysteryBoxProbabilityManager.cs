@@ -1,0 +1,40 @@
+using PocketPonies.Utilities;
+
+namespace PocketPonies.MysteryBoxes.Probabilities
+{
+    /// <summary>
+    /// A box's next reward is the first pony of its pool, in data order, that is still locked, else its last pony;
+    /// once set as ranking, it holds until the reward is given.
+    /// </summary>
+    public class MysteryBoxProbabilityManager
+    {
+        private const string COLLECTION_FTUX_KEY = "IsCollectionInFTUX";
+
+        private PocketPonyData m_NextReward;
+        private bool m_IsNextRewardRanked;
+
+        public bool IsCollectionInFTUX => SaveManager.Instance.Load(COLLECTION_FTUX_KEY, false);
+
+        public void SetNextRewardAsRanking()
+        {
+            m_IsNextRewardRanked = true;
+        }
+
+        public PocketPonyData GetNextReward(eMysteryBoxType boxType)
+        {
+            if (m_NextReward == null || !m_IsNextRewardRanked)
+            {
+                var pool = Singleton<PocketPonyDataManager>.Instance.Ponies.FindAll(pony => pony.MysteryBox == boxType.ToString());
+                m_NextReward = pool.Find(pony => !StoreUtilities.IsPonyUnlocked(pony.PonyId)) ?? pool[pool.Count - 1];
+            }
+
+            return m_NextReward;
+        }
+
+        public void OnRewardGiven(eMysteryBoxType boxType)
+        {
+            m_NextReward = null;
+            m_IsNextRewardRanked = false;
+        }
+    }
+}

@@ -1,0 +1,8 @@
+namespace PocketPonies.MysteryBoxes
+{
+    public enum eMysteryBoxType
+    {
+        STANDARD,
+        PREMIUM
+    }
+}

@@ -1,0 +1,25 @@
+using System;
+using UnityEngine;
+
+namespace PocketPonies
+{
+    /// <summary>
+    /// Covers the screen with a wipe, or takes it away.
+    /// </summary>
+    public class SceneTransitionManager : SingletonComponent<SceneTransitionManager>
+    {
+        [SerializeField] private GameObject m_Wipe;
+
+        public void ShowScreen(Action onShown)
+        {
+            m_Wipe.SetActive(false);
+            onShown();
+        }
+
+        public void ScreenWipeHide(Action onHidden)
+        {
+            m_Wipe.SetActive(true);
+            onHidden();
+        }
+    }
+}

@@ -1,0 +1,9 @@
+namespace PocketPonies
+{
+    public enum eBoostType
+    {
+        HP,
+        POWER,
+        PROJECTILE
+    }
+}

@@ -1,0 +1,8 @@
+using System;
+
+[Serializable]
+public class StringEntry
+{
+    public string Key;
+    public string Value;
+}

@@ -1,0 +1,4 @@
+public class TouchManager : Singleton<TouchManager>
+{
+    public bool IsHandlingTouches { get; set; } = true;
+}
