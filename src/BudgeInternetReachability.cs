@@ -1,9 +1,6 @@
 using System;
 using UnityEngine;
 
-/// <summary>
-/// Calls its callbacks with the new state whenever internet reachability changes.
-/// </summary>
 public class BudgeInternetReachability : SingletonComponent<BudgeInternetReachability>
 {
     private Action<bool> m_Callbacks;

@@ -1,9 +1,6 @@
 using System;
 using UnityEngine;
 
-/// <summary>
-/// A timeline signal's receiver: the timeline calls Trigger.
-/// </summary>
 public class CallbackEvent : MonoBehaviour
 {
     public event Action OnEventTriggered;

@@ -2,9 +2,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
-/// <summary>
-/// Opens views by key, each in its own scene, and carries out the actions that views trigger.
-/// </summary>
 public class FlowManager : SingletonComponent<FlowManager>
 {
     [SerializeField] private List<StringEntry> m_Views;

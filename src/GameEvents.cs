@@ -7,9 +7,6 @@ public enum GameEvent
     FTUX_ThemedEventButtonFired
 }
 
-/// <summary>
-/// Calls each listener's method named after the fired event with (sender, args).
-/// </summary>
 public static class GameEvents
 {
     private static readonly Dictionary<GameEvent, List<object>> s_Listeners = new Dictionary<GameEvent, List<object>>();

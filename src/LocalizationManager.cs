@@ -1,9 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-/// <summary>
-/// The strings of the saved language, from Resources/Localization/{language}.
-/// </summary>
 public class LocalizationManager : Singleton<LocalizationManager>
 {
     [SerializeField] private List<StringEntry> m_Strings = new List<StringEntry>();

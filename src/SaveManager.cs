@@ -5,9 +5,6 @@ using System.IO;
 using System.Linq;
 using UnityEngine;
 
-/// <summary>
-/// Keeps the saved values, one "key TAB value" a line, in a file under Application.persistentDataPath.
-/// </summary>
 public class SaveManager : Singleton<SaveManager>
 {
     private readonly string m_Path = Path.Combine(Application.persistentDataPath, "save.txt");

@@ -1,8 +1,5 @@
 using UnityEngine;
 
-/// <summary>
-/// Holds the one component of type T: Instance finds it, or creates it on an object kept across scenes.
-/// </summary>
 public class SingletonComponent<T> : MonoBehaviour where T : Component
 {
     private static T s_Instance;

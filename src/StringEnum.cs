@@ -1,6 +1,3 @@
-/// <summary>
-/// A string-valued enum: equal when the strings are equal.
-/// </summary>
 public abstract class StringEnum<T> where T : StringEnum<T>
 {
     private readonly string m_Value;

@@ -1,9 +1,6 @@
 using System;
 using UnityEngine;
 
-/// <summary>
-/// Plays a timeline of m_Duration seconds and calls back when it ends.
-/// </summary>
 public class TimelineAnimationStarter : MonoBehaviour
 {
     [SerializeField] private float m_Duration;

@@ -1,9 +1,6 @@
 using System;
 using UnityEngine;
 
-/// <summary>
-/// Counts frame time while running and calls m_OnDone once the duration has passed.
-/// </summary>
 public class Timer
 {
     public Action m_OnDone;

@@ -1,9 +1,6 @@
 using System;
 using UnityEngine;
 
-/// <summary>
-/// Fires ButtonFiredResponse when tapped while touches are handled.
-/// </summary>
 public class UIButton : MonoBehaviour
 {
     public event Action ButtonFiredResponse;

@@ -1,9 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-/// <summary>
-/// A screen of the flow: a view that starts while a FlowManager exists hands itself to it.
-/// </summary>
 public class View : MonoBehaviour
 {
     protected Dictionary<string, object> m_Parameters = new Dictionary<string, object>();

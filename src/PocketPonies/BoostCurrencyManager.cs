@@ -6,9 +6,6 @@ namespace PocketPonies
     {
         public static int GetBalance(eBoostType boostType) => SaveManager.Instance.Load("Boost_" + boostType, 0);
 
-        /// <summary>
-        /// Gives the amount of that boost the product's pack holds.
-        /// </summary>
         public static void GiveFunds(PocketPonyCurrencyManager.eCurrencyLocation location, string productId, eBoostType boostType)
         {
             Pack pack = Singleton<PackDefinition>.Instance.GetPack(productId);

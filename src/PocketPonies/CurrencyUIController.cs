@@ -2,9 +2,6 @@ using UnityEngine;
 
 namespace PocketPonies
 {
-    /// <summary>
-    /// The HUD's balance of bits or of gems.
-    /// </summary>
     public class CurrencyUIController : MonoBehaviour
     {
         [SerializeField] private TextMesh m_AmountText;

@@ -3,9 +3,6 @@ using UnityEngine;
 
 namespace PocketPonies
 {
-    /// <summary>
-    /// The offers from Resources/LimitedTimeOffers, until one is bought: then they have ended.
-    /// </summary>
     public class LimitedTimeOfferManager
     {
         private const string PURCHASED_KEY = "LimitedTimeOfferPurchased";

@@ -11,9 +11,6 @@ namespace PocketPonies
             ThemedEventQuestReward
         }
 
-        /// <summary>
-        /// currencyType is the currency's manager: BitCurrencyManager or GemCurrencyManager.
-        /// </summary>
         public void GiveFunds(eCurrencyLocation location, int amount, Type currencyType)
         {
             if (currencyType == typeof(BitCurrencyManager))

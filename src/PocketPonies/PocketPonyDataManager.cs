@@ -6,9 +6,6 @@ using UnityEngine;
 
 namespace PocketPonies
 {
-    /// <summary>
-    /// The ponies and dioramas, from Resources/Ponies.
-    /// </summary>
     public class PocketPonyDataManager
     {
         public List<PocketPonyData> Ponies;

@@ -1,8 +1,5 @@
 namespace PocketPonies
 {
-    /// <summary>
-    /// A pony's level and fatigue, kept in the save.
-    /// </summary>
     public class PocketPonyProgression
     {
         private readonly string m_PonyId;

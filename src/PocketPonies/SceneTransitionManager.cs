@@ -3,9 +3,6 @@ using UnityEngine;
 
 namespace PocketPonies
 {
-    /// <summary>
-    /// Covers the screen with a wipe, or takes it away.
-    /// </summary>
     public class SceneTransitionManager : SingletonComponent<SceneTransitionManager>
     {
         [SerializeField] private GameObject m_Wipe;

@@ -12,9 +12,6 @@ namespace PocketPonies
         public bool IsOnSale;
     }
 
-    /// <summary>
-    /// The in-game store packs, from Resources/StorePacks.
-    /// </summary>
     public class StorePacks
     {
         public List<BitStorePack> BitPacks;

@@ -1,8 +1,5 @@
 namespace PocketPonies
 {
-    /// <summary>
-    /// Tapped, it has the flow carry out its action.
-    /// </summary>
     public class TopHUDBackButton : UIButton
     {
         public enum eState

@@ -4,9 +4,6 @@ using System.Linq;
 
 namespace PocketPonies
 {
-    /// <summary>
-    /// A pony's id; the lists are filled from the pony data.
-    /// </summary>
     public class ePocketPonyId : StringEnum<ePocketPonyId>
     {
         public static readonly List<ePocketPonyId> ALL = Ponies(pony => true);

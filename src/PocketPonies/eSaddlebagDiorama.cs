@@ -4,9 +4,6 @@ using PocketPonies.Utilities;
 
 namespace PocketPonies
 {
-    /// <summary>
-    /// A diorama's id; the themed list is filled from the diorama data.
-    /// </summary>
     public class eSaddlebagDiorama : StringEnum<eSaddlebagDiorama>
     {
         public static readonly List<eSaddlebagDiorama> THEMED_DIORAMAS = Singleton<PocketPonyDataManager>.Instance.Dioramas.Where(d => d.IsThemed).Select(d => d.DioramaId).ToList();
@@ -18,9 +15,6 @@ namespace PocketPonies
 
         public static explicit operator eSaddlebagDiorama(string value) => new eSaddlebagDiorama(value);
 
-        /// <summary>
-        /// Orders the dioramas as the data lists them, a themed one only once one of its ponies is unlocked.
-        /// </summary>
         public static void Refresh()
         {
             PocketPonyDataManager data = Singleton<PocketPonyDataManager>.Instance;

@@ -198,9 +198,6 @@ namespace UnityEngine
         public bool IsChildOf(Transform other) => this == other || (parent != null && parent.IsChildOf(other));
     }
 
-    /// <summary>
-    /// The host's side: runs frames and loads the scenes it registered.
-    /// </summary>
     public static class PlayerLoop
     {
         public static void RunFrame(float deltaTime = 1f / 30f)
@@ -236,9 +233,6 @@ namespace UnityEngine
         public static bool IsReference(Type type) => typeof(Object).IsAssignableFrom(type) ||
             (typeof(IList).IsAssignableFrom(type) && type != typeof(string) && IsReference(type.IsArray ? type.GetElementType() : type.GetGenericArguments()[0]));
 
-        /// <summary>
-        /// What a loaded scene would have wired into an unset serialized field: a child object with the component, or an empty list.
-        /// </summary>
         public static object Default(FieldInfo field, GameObject owner)
         {
             var type = field.FieldType;

@@ -3,9 +3,6 @@ using UnityEngine;
 
 namespace PocketPonies.QuestSystem
 {
-    /// <summary>
-    /// The event quests from Resources/EventQuests; the active one is the first not collected.
-    /// </summary>
     public class EventQuestManager : SingletonComponent<EventQuestManager>
     {
         public List<EventQuest> EventQuests;

@@ -4,9 +4,6 @@ using UnityEngine;
 
 namespace PocketPonies.QuestSystem
 {
-    /// <summary>
-    /// One row per event quest, the list placed at the start index; the rows share one panel material.
-    /// </summary>
     public class EventQuestsItemManager : MonoBehaviour
     {
         [SerializeField] private EventQuestsPanel m_PanelPrefab;
@@ -18,9 +15,6 @@ namespace PocketPonies.QuestSystem
         private Material m_PanelMaterial;
         private int m_RevealIndex;
 
-        /// <summary>
-        /// With revealNextQuest, the row at the start index stays hidden until StartUnlockingSequence.
-        /// </summary>
         public void Initialize(bool revealNextQuest, int startIndex)
         {
             List<EventQuest> quests = EventQuestManager.Instance.EventQuests;

@@ -12,9 +12,6 @@ namespace PocketPonies.QuestSystem
             return string.Format(LocalizationManager.Instance.GetLocalizedString(quest.Title), quest.TotalRequirement);
         }
 
-        /// <summary>
-        /// An event quest's pony reward is unlocked with it when asked.
-        /// </summary>
         public void CollectQuest(Quest quest, bool unlockPonyReward)
         {
             quest.IsCollected = true;

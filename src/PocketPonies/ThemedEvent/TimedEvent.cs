@@ -3,9 +3,6 @@ using System.Globalization;
 
 namespace PocketPonies.ThemedEvent
 {
-    /// <summary>
-    /// Start and End are UTC dates, such as "2026-12-01T00:00:00Z".
-    /// </summary>
     [Serializable]
     public class TimedEvent
     {

@@ -4,10 +4,6 @@ using UnityEngine;
 
 namespace PocketPonies.ThemedEvent
 {
-    /// <summary>
-    /// The events from Resources/TimedEvents; each frame it fires TimedEventComplete, with the event's type, for each event
-    /// whose end date has newly passed.
-    /// </summary>
     public class TimedEventManager
     {
         public List<TimedEvent> Events;

@@ -11,9 +11,6 @@ namespace PocketPonies.Utilities
             return GetTimerString(previous) != GetTimerString(current);
         }
 
-        /// <summary>
-        /// Days, when there are any, then hh:mm:ss; a time past its end reads as zero.
-        /// </summary>
         public static string GetTimerString(TimeSpan time)
         {
             if (time < TimeSpan.Zero)

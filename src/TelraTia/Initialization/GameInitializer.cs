@@ -5,9 +5,6 @@ using UnityEngine;
 
 namespace TelraTia.Initialization
 {
-    /// <summary>
-    /// Sets up the game's services, the store callbacks and the pony lock state before the flow launches.
-    /// </summary>
     public class GameInitializer : ScriptableInitializer
     {
         [SerializeField]

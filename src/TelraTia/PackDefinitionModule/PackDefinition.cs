@@ -3,9 +3,6 @@ using UnityEngine;
 
 namespace TelraTia.PackDefinitionModule
 {
-    /// <summary>
-    /// What each store pack holds, from Resources/Packs.
-    /// </summary>
     public class PackDefinition
     {
         public List<Pack> Packs;
@@ -20,9 +17,6 @@ namespace TelraTia.PackDefinitionModule
             return Packs.Find(pack => pack.Name == name);
         }
 
-        /// <summary>
-        /// Only bundles (packs of several items) hold an item, unless single-item packs are asked for too.
-        /// </summary>
         public Pack GetPackForItem(string itemId, bool includeSingleItemPacks)
         {
             return Packs.Find(pack => pack.Items.Contains(itemId) && (includeSingleItemPacks || pack.Items.Count > 1));

@@ -2,10 +2,6 @@ using PocketPonies.Utilities;
 
 namespace PocketPonies.MysteryBoxes.Probabilities
 {
-    /// <summary>
-    /// A box's next reward is the first pony of its pool, in data order, that is still locked, else its last pony;
-    /// once set as ranking, it holds until the reward is given.
-    /// </summary>
     public class MysteryBoxProbabilityManager
     {
         private const string COLLECTION_FTUX_KEY = "IsCollectionInFTUX";

@@ -6,9 +6,6 @@ namespace TelraTia.Initialization.Modules
     {
     }
 
-    /// <summary>
-    /// Initializes its module once; a module that is already up only reports success.
-    /// </summary>
     public abstract class ModuleInitializer<TSettings> : ModuleInitializer
     {
         [SerializeField]
