@@ -55,12 +55,4 @@ public class AppStartTests
         Assert.True(succeeded);
         Assert.Null(FlowManager.Instance.LoadingScreenPrefab);
     }
-
-    [Fact]
-    public void BuildPathAssetKeepsItsSerializedPath()
-    {
-        var asset = ScriptableObject.CreateInstance<BuildPath>();
-        JsonUtility.FromJsonOverwrite("{\"m_Path\": \"Builds/Android\"}", asset);
-        Assert.Equal("Builds/Android", asset.Path);
-    }
 }

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using PocketPonies;
 using PocketPonies.QuestSystem;
 using PocketPonies.ThemedEvent;
@@ -114,12 +115,23 @@ public class EventQuestsScreenTests
     public void ARowShowsItsQuestAndCollectingAnEarnedQuestPaysItsReward()
     {
         Reset("EQ_1_Progress = 7; EQ_2_Progress = 4; EQ_4_Collected = True");
-        Load(Program.EVENT_QUESTS_SCENE);
+        SceneManager.Register("Rows", () =>
+        {
+            new GameObject("EventQuestsScreen").AddComponent<EventQuestsScreenView>();
+            var items = UnityEngine.Object.FindObjectOfType<EventQuestsItemManager>();
+            JsonUtility.FromJsonOverwrite(@"{""m_RewardLinks"": [ { ""RewardCurrencyName"": ""GemCurrencyManager"", ""RewardSpriteName"": ""gem"",
+                ""TextColor"": { ""g"": 1, ""a"": 1 } } ] }", typeof(EventQuestsItemManager).GetField("m_PanelPrefab", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(items));
+        });
+        Load("Rows");
 
         Assert.Equal("4/10", Text("EQ_2/RatioText"));
         Assert.Equal("Pick 10 apples", Text("EQ_2/Description/Text"));
         Assert.Equal("icon_apple", Find("EQ_2/QuestSprite").GetComponent<BudgeSprite>().SpriteName);
-        Assert.Equal("x   20", Find("EQ_2/RewardNumber").GetComponent<TMPro.TextMeshPro>().text);
+        var reward = Find("EQ_2/RewardNumber").GetComponent<TMPro.TextMeshPro>();
+        Assert.Equal("x   20", reward.text);
+        Assert.Equal(1f, reward.color.g);
+        Assert.Equal("gem", Find("EQ_2/RewardSprite").GetComponent<BudgeSprite>().SpriteName);
+        Assert.Null(Find("EQ_1/RewardSprite").GetComponent<BudgeSprite>().SpriteName);
         Assert.Null(Find("EQ_2/CollectButton"));
         Assert.Null(Find("EQ_2/CompletedStamp"));
         Assert.Equal("2/2", Text("EQ_4/RatioText"));

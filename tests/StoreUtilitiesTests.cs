@@ -116,8 +116,11 @@ public class StoreUtilitiesTests
         Singleton<PocketPonyDataManager>.Instance.RequiresMysteryBoxPurchase = false;
         SaveManager.Instance.Save("ChallengePrepBoostFTUX", false);
         Assert.True(StoreUtilities.HasPackOnSale());
-        Store.GetProduct("COPPER_KETTLE").IsOnSale = true;
         packs.BoostPacks[0].IsOnSale = false;
+        packs.BitPacks[0].IsOnSale = true;
+        Assert.True(StoreUtilities.HasPackOnSale());
+        packs.BitPacks[0].IsOnSale = false;
+        Store.GetProduct("COPPER_KETTLE").IsOnSale = true;
         Assert.True(StoreUtilities.HasPackOnSale());
     }
 

@@ -50,13 +50,7 @@ namespace UnityEngine
     public class AudioSource : Component
     {
         public AudioClip clip { get; set; }
-        public bool isPlaying { get; private set; }
-
-        public void Play()
-        {
-            isPlaying = true;
-            Debug.Log("AudioSource plays " + clip?.name);
-        }
+        public void Play() => Debug.Log("AudioSource plays " + clip?.name);
     }
 
     public class TextAsset : Object

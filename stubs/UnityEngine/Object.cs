@@ -129,7 +129,6 @@ namespace UnityEngine
         public GameObject gameObject => m_GameObject;
         public Transform transform => m_GameObject.transform;
         public override string name { get => m_GameObject.name; set => m_GameObject.name = value; }
-        public T GetComponent<T>() where T : class => m_GameObject.GetComponent<T>();
 
         internal void Enable()
         {
