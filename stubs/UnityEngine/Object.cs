@@ -94,7 +94,7 @@ namespace UnityEngine
             bool wasActive = activeInHierarchy;
             m_ActiveSelf = value;
             if (!wasActive && activeInHierarchy)
-                foreach (var g in s_All.ToList().Where(g => g.activeInHierarchy && (g == this || g.transform.IsChildOf(transform))))
+                foreach (var g in s_All.ToList().Where(g => g.activeInHierarchy && g.transform.IsChildOf(transform)))
                     g.m_Components.ForEach(c => c.Enable());
         }
 
