@@ -115,8 +115,8 @@ public class TransformBounce : MonoBehaviour
     }
 
     /// <summary>
-    /// Replaces any callbacks from a previous call; the item snaps to StartPosition at once, even
-    /// while a delay is still pending.
+    /// Replaces any callbacks from a previous call and cancels its bounce or pending start; the item
+    /// snaps to StartPosition at once, even while a delay is still pending.
     /// </summary>
     public virtual void StartBounce(float delay, Action onBounceDone = null, Action onBounceStart = null)
     {
@@ -124,6 +124,8 @@ public class TransformBounce : MonoBehaviour
         m_OnBounceStart = onBounceStart;
 
         m_ItemToMove.transform.localPosition = m_StartPosition;
+        m_Timer.Stop();
+        m_IsUpdatingBounce = false;
 
         if (delay <= 0f)
         {

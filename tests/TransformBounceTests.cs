@@ -47,6 +47,20 @@ public class TransformBounceTests
     }
 
     [Fact]
+    public void AStartCancelsAPendingStartAndARunningBounce()
+    {
+        var bounce = Bounce();
+        int starts = 0;
+        bounce.StartBounce(0f, null, () => starts++);
+        Frames(2, 0.25f);
+        Assert.Equal(1, starts);
+        bounce.StartBounce(1f);
+        Frames(1, 0.5f);
+        Assert.False(bounce.IsUpdating);
+        Assert.Equal(0f, bounce.ItemToMove.transform.localPosition.x);
+    }
+
+    [Fact]
     public void ANewStartRescalesTheFirstSegmentTime()
     {
         var bounce = Bounce();
