@@ -120,12 +120,11 @@ public class TransformBounce : MonoBehaviour
     /// </summary>
     public virtual void StartBounce(float delay, Action onBounceDone = null, Action onBounceStart = null)
     {
+        StopBounce(false);
         m_OnBounceDone = onBounceDone;
         m_OnBounceStart = onBounceStart;
 
         m_ItemToMove.transform.localPosition = m_StartPosition;
-        m_Timer.Stop();
-        m_IsUpdatingBounce = false;
 
         if (delay <= 0f)
         {
