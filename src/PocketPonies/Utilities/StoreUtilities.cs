@@ -409,14 +409,14 @@ namespace PocketPonies.Utilities
       {
         Singleton<PocketPonyLevellingManager>.Instance.GiveCompletedDioramaPonyRewards(diorama);
 
-        int penaltyClearCount = Singleton<PocketPonyDataManager>.Instance.GetPoniesFromDiorama(diorama).Count;
+        int ponyCount = Singleton<PocketPonyDataManager>.Instance.GetPoniesFromDiorama(diorama).Count;
 
         // Gems
-        int gemAmount = ConfigurationManager.Instance.GetIntValue("CompletedDioramaGemsPerPony", 2) * penaltyClearCount;
+        int gemAmount = ConfigurationManager.Instance.GetIntValue("CompletedDioramaGemsPerPony", 2) * ponyCount;
         GemCurrencyManager.GiveFunds(PocketPonyCurrencyManager.eCurrencyLocation.DioramaReward, gemAmount);
 
         // Bits
-        int bitAmount = ConfigurationManager.Instance.GetIntValue("CompletedDioramaBitsPerPony", 40) * penaltyClearCount;
+        int bitAmount = ConfigurationManager.Instance.GetIntValue("CompletedDioramaBitsPerPony", 40) * ponyCount;
         BitCurrencyManager.GiveFunds(PocketPonyCurrencyManager.eCurrencyLocation.DioramaReward, bitAmount);
 
         // Clear fatigue
